@@ -52,7 +52,7 @@ namespace UnityEngine {
 		/// <summary>
 		/// Calls the message on the script if it has it, public or not, with value when it takes one.
 		/// </summary>
-		public static void Send(MonoBehaviour script, string message, object value) {
+		internal static void Send(MonoBehaviour script, string message, object value) {
 			var method = script.GetType().GetMethod(message, flags);
 			if (method != null) Try(() => method.Invoke(script, method.GetParameters().Length == 0 ? null : new[] { value }));
 		}
