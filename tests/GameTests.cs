@@ -76,7 +76,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job04_AnUnlockedLevelIsSavedAndPlayedAndLevelOnePlaysTheStoredOne() {
+	public void Job04_AnUnlockedLevelIsSavedAndPlayedAndLevelOnePlaysLevelOne() {
 		Load("MainMenu");
 		Game.Run("click OnLevelsClick 7");
 		Assert.Equal(0, PlayerPrefs.GetInt("Level"));
@@ -89,8 +89,9 @@ public class GameTests {
 		Assert.Equal("scene loaded: GamePlay", LastScene());
 		Load("MainMenu");
 		Game.Run("click OnLevelOneClick");
+		Assert.Equal(1, PlayerPrefs.GetInt("Level"));
 		Assert.Equal("scene loaded: GamePlay", LastScene());
-		Assert.Equal(Game.stop.LevelStopPos[5].transform.position, Game.stop.transform.position);
+		Assert.Equal(Game.stop.LevelStopPos[6].transform.position, Game.stop.transform.position);
 	}
 
 	[Theory]
@@ -324,7 +325,7 @@ public class GameTests {
 	[InlineData(6, 450, 175, 110)]
 	[InlineData(7, 500, 150, 110)]
 	[InlineData(10, 550, 120, 100)]
-	[InlineData(12, 600, 100, 900)]
+	[InlineData(12, 600, 100, 90)]
 	[InlineData(15, 650, 90, 80)]
 	[InlineData(0, 0, 0, 0)]
 	public void StopFireLimitsFollowTheLevelAndTheFireGoesOutOnHitLimitPlusTwo(int level, int hits, int seconds, float water) {

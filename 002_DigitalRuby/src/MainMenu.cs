@@ -119,9 +119,10 @@ public class MainMenu : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Loads play without writing Level, so the last stored level is used.
+	/// Stores level one and loads play.
 	/// </summary>
 	public void OnLevelOneClick(){
+		PlayerPrefs.SetInt ("Level", 1);
 		Application.LoadLevel ("GamePlay");
 	}
 

@@ -81,7 +81,7 @@ public class StopFire : MonoBehaviour {
 			
 			FireStopTime = 600;
 			time = 100;
-			WaterSlider.value = 900f;
+			WaterSlider.value = 90f;
 
 		}
 
