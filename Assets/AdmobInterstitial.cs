@@ -12,8 +12,6 @@ public class AdmobInterstitial : MonoBehaviour
 	private static AdmobInterstitial s_Controller;
 	[NonSerialized]
 	private static AndroidJavaObject jo;
-	[NonSerialized]
-	private static int iTime;
 	
 	[NonSerialized]
 	public static string InterUnit_Id = "ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX";
@@ -24,18 +22,18 @@ public class AdmobInterstitial : MonoBehaviour
 	{
 		s_Controller = this;
 		jo = new AndroidJavaObject("com.example.googleplayplugin.playads");
-		jo.Call("playintads", new object[1] { InterUnit_Id });
+		jo.Call("playintads", InterUnit_Id);
 	}
 
 	public void Update()
 	{
 		// The ready check runs every frame before bol_ is read, so the plugin is queried each
 		// frame even after the ad has shown.
-		if (jo.Call<bool>("isInterstitialLoaded", new object[0]) && bol_)
+		if (jo.Call<bool>("isInterstitialLoaded") && bol_)
 		{
 			// Cleared before displaying so the ad is shown at most once per component.
 			bol_ = false;
-			jo.Call("displayInterstitial", new object[0]);
+			jo.Call("displayInterstitial");
 		}
 	}
 }

@@ -11,10 +11,10 @@ using UnityEngine.Advertisements;
 public class StopFire : MonoBehaviour {
 
 	/// <summary>
-	/// Hits needed to put the fire out. i counts the hits so far.
+	/// Hits needed to put the fire out. hitCount counts the hits so far.
 	/// </summary>
 	private int FireStopTime;
-	private int i;
+	private int hitCount;
 	/// <summary>
 	/// Seconds left on the countdown shown in timeLeftText.
 	/// </summary>
@@ -97,13 +97,13 @@ public class StopFire : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// i is checked before it is incremented, so the fire goes out on hit FireStopTime + 2. For
+	/// hitCount is checked before it is incremented, so the fire goes out on hit FireStopTime + 2. For
 	/// levels 1 and 2 that is the 302nd hit.
 	/// </summary>
 	void OnParticleCollision (GameObject flash)
 	{
 		if (gameObject.CompareTag ("Fire")) {
-			if (i > FireStopTime) {
+			if (hitCount > FireStopTime) {
 
 				transform.FindChild("Fire").gameObject.SetActive(false);
 				transform.FindChild("Fire2").gameObject.SetActive(false);
@@ -129,7 +129,7 @@ public class StopFire : MonoBehaviour {
 				StopAllCoroutines();
 				
 			}
-			i++;
+			hitCount++;
 		}
 	}
 
