@@ -37,7 +37,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job01_StartShowsTheMenuAfterFiveSecondsOfLoadingEvenWhenPaused() {
+	public void StartShowsTheMenuAfterFiveSecondsOfLoadingEvenWhenPaused() {
 		Time.timeScale = 0;
 		Load("MainMenu");
 		Game.Run("wait 4.9");
@@ -49,7 +49,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job02_PlayShowsTheLevelListAndBackTheMenu() {
+	public void PlayShowsTheLevelListAndBackTheMenu() {
 		Load("MainMenu");
 		Game.Run("wait 6");
 		Game.Run("click OnPlayClick");
@@ -61,7 +61,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job03_EachCompletedLevelUnlocksTheNextButtonUntilLevel15() {
+	public void EachCompletedLevelUnlocksTheNextButtonUntilLevel15() {
 		PlayerPrefs.SetInt("Level", 1);
 		for (int level = 1; level <= 15; level++) {
 			Load("GamePlay");
@@ -76,7 +76,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job04_AnUnlockedLevelIsSavedAndPlayedAndLevelOnePlaysLevelOne() {
+	public void AnUnlockedLevelIsSavedAndPlayedAndLevelOnePlaysLevelOne() {
 		Load("MainMenu");
 		Game.Run("click OnLevelsClick 7");
 		Assert.Equal(0, PlayerPrefs.GetInt("Level"));
@@ -98,7 +98,7 @@ public class GameTests {
 	[InlineData(0, null, "-80", 1)]
 	[InlineData(1, "-80", "0", 2)]
 	[InlineData(2, "0", "-80", 1)]
-	public void Job05_MusicSwitchIsSavedAndRestoredByTheNextMenu(int saved, string restored, string switched, int saves) {
+	public void MusicSwitchIsSavedAndRestoredByTheNextMenu(int saved, string restored, string switched, int saves) {
 		if (saved != 0) PlayerPrefs.SetInt("Sound", saved);
 		Load("MainMenu");
 		Assert.Equal(restored, log.LastOrDefault(l => l.StartsWith("mixer"))?.Split(' ')[2]);
@@ -111,7 +111,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job06_RateUsAndMoreGamesOpenTheStorePages() {
+	public void RateUsAndMoreGamesOpenTheStorePages() {
 		Load("MainMenu");
 		Game.Run("click OnRateUsClick");
 		Game.Run("click OnMoreGamesClick");
@@ -120,7 +120,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job07_EscapeQuitsFromTheMenu() {
+	public void EscapeQuitsFromTheMenu() {
 		Load("MainMenu");
 		Assert.False(Engine.quit);
 		Game.Run("key escape");
@@ -128,7 +128,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job08_FlyoverShowsTheLevelThenHandsOverToTheDrivingCamera() {
+	public void FlyoverShowsTheLevelThenHandsOverToTheDrivingCamera() {
 		var orbiting = new[] { 7, 8, 9, 10, 12, 14, 15 };
 		for (int level = 1; level <= 15; level++) {
 			Play(level);
@@ -146,7 +146,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job09_LevelSetUpPlacesMarkerFireTruckAndExtras() {
+	public void LevelSetUpPlacesMarkerFireTruckAndExtras() {
 		for (int level = 1; level <= 15; level++) {
 			Play(level);
 			var stop = Game.stop;
@@ -161,7 +161,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job10_OnlyTheTruckArrivesAndOnlyAfterMoreThan150Steps() {
+	public void OnlyTheTruckArrivesAndOnlyAfterMoreThan150Steps() {
 		Play(1);
 		var car = new GameObject("Car").AddComponent<CapsuleCollider>();
 		car.gameObject.AddComponent<Rigidbody>();
@@ -180,7 +180,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job11_HoldingWaterDrainsTheGaugeAndAnEmptyGaugeEndsTheGame() {
+	public void HoldingWaterDrainsTheGaugeAndAnEmptyGaugeEndsTheGame() {
 		Play(1);
 		Arrive();
 		var water = Game.water;
@@ -203,7 +203,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job12_EnoughHitsPutTheFireOutCompleteAndUnlockTheLevel() {
+	public void EnoughHitsPutTheFireOutCompleteAndUnlockTheLevel() {
 		Play(1);
 		Arrive();
 		Game.Run("press");
@@ -224,7 +224,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job13_CountdownEndsInAnAdAndGameOver() {
+	public void CountdownEndsInAnAdAndGameOver() {
 		Play(14);
 		Game.Run("wait 99.9");
 		Assert.Equal("1", Game.fire.timeLeftText.text);
@@ -236,7 +236,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job14_PauseShowsAnAdAndFreezesTimeUntilResume() {
+	public void PauseShowsAnAdAndFreezesTimeUntilResume() {
 		Play(9);
 		Game.Run("click OnPauseClick");
 		Assert.Contains("ad shown: Unity Ads", log);
@@ -250,7 +250,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job15_LeaveRestartNextAndReplayWhichStepsTheLevelBack() {
+	public void LeaveRestartNextAndReplayWhichStepsTheLevelBack() {
 		Play(5);
 		Game.Run("click OnMainMenuClick");
 		Assert.Equal("scene loaded: MainMenu", LastScene());
@@ -270,7 +270,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job16_SteerButtonAndCockpitArrowCycle() {
+	public void SteerButtonAndCockpitArrowCycle() {
 		Play(1);
 		var ui = Game.ui;
 		foreach (var sprite in new[] { ui.Tilt, ui.Touch, ui.Steer, ui.Tilt }) {
@@ -284,7 +284,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job17_LightsBlinkArrowFacesTheMarkerBeaconSpinsHelicopterOrbits() {
+	public void LightsBlinkArrowFacesTheMarkerBeaconSpinsHelicopterOrbits() {
 		Play(1);
 		Func<string, Transform> find = name => Engine.objects.Find(o => o.name == name).transform;
 		var siren = find("Siren");
@@ -293,7 +293,7 @@ public class GameTests {
 		var orbit = helicopter.position;
 		float radius = N.Vector3.Distance(orbit, Game.fire.transform.position);
 		var blinks = new HashSet<(bool, bool)>();
-		for (int n = 0; n < 50; n++) {
+		for (int n = 0; n < Engine.fps; n++) {
 			Game.Run("wait 0.02");
 			blinks.Add((siren.GetComponent<MeshRenderer>().enabled, siren.GetComponent<Light>().enabled));
 		}
@@ -307,7 +307,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job18_AdmobInterstitialShowsOnceWhenNoVideoIsLeft() {
+	public void AdmobInterstitialShowsOnceWhenNoVideoIsLeft() {
 		Play(14);
 		Game.Run("wait 101");
 		Arrive();
